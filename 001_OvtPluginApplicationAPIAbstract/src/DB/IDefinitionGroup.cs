@@ -1,0 +1,7 @@
+namespace OvtPlugin.Application.API.Abstract.DB
+{
+    public interface IDefinitionGroup
+    {
+        IEnumerable<IDefinition> Definitions { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace OvtPlugin.Application.API.Abstract.DB
+{
+    public interface IView : IElement
+    {
+        string Title { get; }
+    }
+}

@@ -1,0 +1,73 @@
+using OvtPlugin.Application.API.Abstract.DB;
+using OvtPlugin.Application.API.Abstract.UI;
+
+namespace OvtPlugin.Application.API.Abstract;
+
+/// <summary>
+/// Abstraction over the host application, so commands can run and be tested without the host types.
+/// </summary>
+public interface IApplication
+{
+    /// <summary>
+    /// Can be null when no document is open; callers should check before use.
+    /// </summary>
+    IUIDocument ActiveDocument { get; }
+    double MinimumThickness { get; }
+    bool IsLoggedIn { get; }
+    bool ShowGraphicalWarningHangerDisconnects { get; set; }
+    bool ShowGraphicalWarningElectricalDisconnects { get; set; }
+    /// <summary>
+    /// Geometric tolerances are in host internal units; compare against them rather than against
+    /// literal values.
+    /// </summary>
+    double VertexTolerance { get; }
+    double AngleTolerance { get; }
+    bool IsArchitectureEnabled { get; set; }
+    bool IsStructureEnabled { get; set; }
+    bool IsSystemsEnabled { get; }
+    bool IsMassingEnabled { get; set; }
+    bool IsEnergyAnalysisEnabled { get; set; }
+    bool IsStructuralAnalysisEnabled { get; set; }
+    bool IsMechanicalEnabled { get; set; }
+    bool IsElectricalEnabled { get; set; }
+    bool IsPipingEnabled { get; set; }
+    bool IsMechanicalAnalysisEnabled { get; set; }
+    bool IsElectricalAnalysisEnabled { get; set; }
+    bool ShowGraphicalWarningCableTrayConduitDisconnects { get; set; }
+    bool ShowGraphicalWarningPipeDisconnects { get; set; }
+    bool ShowGraphicalWarningDuctDisconnects { get; set; }
+    string ImportIFCCategoryTable { get; }
+    string RecordingJournalFilename { get; }
+    string VersionName { get; }
+    string VersionNumber { get; }
+    string VersionBuild { get; }
+    /// <summary>
+    /// Settable, so changing it redirects later OpenSharedParameterFile calls.
+    /// </summary>
+    string SharedParametersFilename { get; set; }
+    string Username { get; }
+    string SubVersionNumber { get; }
+    string FamilyTemplatePath { get; }
+    string PointCloudsRootPath { get; }
+    string SystemsAnalysisWorkfilesRootPath { get; }
+    string DefaultProjectTemplate { get; }
+    string DefaultIFCProjectTemplate { get; }
+    string ExportIFCCategoryTable { get; }
+    bool IsPipingAnalysisEnabled { get; set; }
+    bool IsRouteAnalysisEnabled { get; set; }
+    string CurrentRevitServerAccelerator { get; set; }
+    bool AllowNavigationDuringRedraw { get; set; }
+    double ShortCurveTolerance { get; }
+    string CurrentUserAddinsLocation { get; }
+    string AllUsersAddinsLocation { get; }
+    string CurrentUsersDataFolderPath { get; }
+    string CurrentUsersAddinsDataFolderPath { get; }
+    string LoginUserId { get; }
+    bool IsValidObject { get; }
+    bool IsInfrastructureEnabled { get; set; }
+    /// <summary>
+    /// Reads the file named by SharedParametersFilename; the result depends on that path being
+    /// valid.
+    /// </summary>
+    IDefinitionFile OpenSharedParameterFile();
+}

@@ -1,0 +1,10 @@
+namespace Braledor.Services.AdvancedRetrieve.DTOs
+{
+    public class CreateBraledorParameterRequest
+    {
+        /// <summary>
+        /// An empty name is the default when no name has been set.
+        /// </summary>
+        public string ParameterName { get; set; } = string.Empty;
+    }
+}
