@@ -113,7 +113,7 @@ public class Summary : ComponentBase
     private static void AddPlaceholder(RenderTreeBuilder builder, int sequence)
     {
         builder.OpenComponent<ListItemPlaceholder>(sequence);
-        builder.AddComponentParameter(sequence + 1, "ItemHeight", "24");
+        builder.AddComponentParameter(sequence + 1, "ItemHeight", "24px");
         builder.AddComponentParameter(sequence + 2, "SelectionMode", ItemSelectionMode.None);
         builder.CloseComponent();
     }

@@ -30,7 +30,7 @@ public partial class ScheduleMultiRetrieveTab : ComponentBase, IDisposable
                     StateService.ShowMultiRetrieveAdditionalStep = true;
                     e.Handled = true;
                     break;
-                case StepNavigationDirection.Previous when StateService.ShowMultiRetrieveAdditionalStep:
+                case StepNavigationDirection.Back when StateService.ShowMultiRetrieveAdditionalStep:
                     StateService.ShowMultiRetrieveAdditionalStep = false;
                     e.Handled = true;
                     break;

@@ -94,7 +94,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs
             {
                 switch (e.Direction)
                 {
-                    case StepNavigationDirection.Forward:
+                    case StepNavigationDirection.Next:
                         // The first Forward from the picker opens the create form instead of
                         // leaving the tab. When updating a previously created schedule, Forward
                         // passes through unchanged.
@@ -104,7 +104,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs
                             e.Handled = true;
                         }
                         break;
-                    case StepNavigationDirection.BackOrButtonClick:
+                    case StepNavigationDirection.Back:
                         // Back from the create form returns to the picker. Back from the picker
                         // leaves the tab as normal.
                         if (StateService.ShowStaticScheduleAdditionalStep)

@@ -93,7 +93,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
                             __builder2.OpenComponent<global::Braledor.UIKit.Components.AccordionItem<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>>(30);
                             __builder2.AddComponentParameter(31, "Item", RuntimeHelpers.TypeCheck<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>(group));
                             __builder2.AddComponentParameter(32, "GetHeaderAsync", (Func<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup, Task<string>>)((global::Braledor.Services.AdvancedRetrieve.ScheduleGroup g) => Task.FromResult<string>(g.GroupName)));
-                            __builder2.AddComponentParameter(33, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Checkbox));
+                            __builder2.AddComponentParameter(33, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
                             __builder2.AddComponentParameter(34, "IsSelectable", RuntimeHelpers.TypeCheck<global::System.Boolean>(true));
                             __builder2.AddComponentParameter(35, "CheckboxState", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Components.Checkbox.CheckboxState>(GetGroupCheckboxState(group)));
                             __builder2.AddComponentParameter(36, "IsExpanded", RuntimeHelpers.TypeCheck<global::System.Boolean>(group.IsExpanded));
@@ -120,7 +120,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
                                     __builder4.OpenComponent<global::Braledor.UIKit.Components.ListItem<global::Braledor.Services.AdvancedRetrieve.Schedule>>(48);
                                     __builder4.AddComponentParameter(49, "Item", RuntimeHelpers.TypeCheck<global::Braledor.Services.AdvancedRetrieve.Schedule>(schedule));
                                     __builder4.AddComponentParameter(50, "GetLabelAsync", (Func<global::Braledor.Services.AdvancedRetrieve.Schedule, Task<string>>)(GetScheduleLabelAsync));
-                                    __builder4.AddComponentParameter(51, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Checkbox));
+                                    __builder4.AddComponentParameter(51, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
                                     // This is evaluated at render time from the shared id set. It
                                     // is not stored on the row.
                                     __builder4.AddComponentParameter(52, "IsSelected", RuntimeHelpers.TypeCheck<global::System.Boolean>(IsScheduleSelected(schedule.Id)));
@@ -142,7 +142,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
                                 // list.
                                 __builder3.AddAttribute(57, "Placeholder", (RenderFragment<global::Microsoft.AspNetCore.Components.Web.Virtualization.PlaceholderContext>)((global::Microsoft.AspNetCore.Components.Web.Virtualization.PlaceholderContext context) => (__builder4) => {
                                     __builder4.OpenComponent<global::Braledor.UIKit.Components.ListItemPlaceholder>(58);
-                                    __builder4.AddComponentParameter(59, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Checkbox));
+                                    __builder4.AddComponentParameter(59, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
                                     __builder4.AddComponentParameter(60, "ItemHeight", "24px");
                                     __builder4.CloseComponent();
                                 }
@@ -165,15 +165,15 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
                 else
                 {
                     __builder2.OpenComponent<global::Braledor.UIKit.Components.AccordionItemPlaceholder>(63);
-                    __builder2.AddComponentParameter(64, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Checkbox));
+                    __builder2.AddComponentParameter(64, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(65, "\r\n            ");
                     __builder2.OpenComponent<global::Braledor.UIKit.Components.AccordionItemPlaceholder>(66);
-                    __builder2.AddComponentParameter(67, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Checkbox));
+                    __builder2.AddComponentParameter(67, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(68, "\r\n            ");
                     __builder2.OpenComponent<global::Braledor.UIKit.Components.AccordionItemPlaceholder>(69);
-                    __builder2.AddComponentParameter(70, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Checkbox));
+                    __builder2.AddComponentParameter(70, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
                     __builder2.CloseComponent();
                 }
             }
