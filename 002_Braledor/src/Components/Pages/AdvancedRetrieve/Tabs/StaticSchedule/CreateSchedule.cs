@@ -51,23 +51,25 @@ public class CreateSchedule : ComponentBase
 
         builder.OpenElement(16, "div");
         builder.AddAttribute(17, "class", "static-schedule-setup");
-        builder.OpenComponent<TextField>(18);
-        builder.AddComponentParameter(19, "Label", "Schedule Name");
-        builder.AddComponentParameter(20, "Value", config.ScheduleName);
-        builder.AddComponentParameter(21, "ValueChanged", EventCallback.Factory.Create<string>(this, value => config.ScheduleName = value));
-        builder.AddComponentParameter(22, "ErrorMessage", Missing(config.ScheduleName, "Enter a schedule name."));
-        builder.CloseComponent();
-        builder.OpenComponent<TextField>(23);
-        builder.AddComponentParameter(24, "Label", "Parameter Name");
-        builder.AddComponentParameter(25, "Value", config.ParameterName);
-        builder.AddComponentParameter(26, "ValueChanged", EventCallback.Factory.Create<string>(this, value => config.ParameterName = value));
-        builder.AddComponentParameter(27, "ErrorMessage", Missing(config.ParameterName, "Enter a parameter name."));
-        builder.CloseComponent();
+        AddTextField(builder, 18, "Schedule Name", config.ScheduleName, value => config.ScheduleName = value, "Enter a schedule name.");
+        AddTextField(builder, 19, "Parameter Name", config.ParameterName, value => config.ParameterName = value, "Enter a parameter name.");
         builder.CloseElement();
     }
 
-    private string? Missing(string value, string message) =>
-        StateService.StaticScheduleInteracted && string.IsNullOrWhiteSpace(value) ? message : null;
+    /// <summary>
+    /// A region per field, so both fields reuse sequences 0 to 4.
+    /// </summary>
+    private void AddTextField(RenderTreeBuilder builder, int sequence, string label, string value, Action<string> setValue, string missingMessage)
+    {
+        builder.OpenRegion(sequence);
+        builder.OpenComponent<TextField>(0);
+        builder.AddComponentParameter(1, "Label", label);
+        builder.AddComponentParameter(2, "Value", value);
+        builder.AddComponentParameter(3, "ValueChanged", EventCallback.Factory.Create(this, setValue));
+        builder.AddComponentParameter(4, "ErrorMessage", StateService.StaticScheduleInteracted && string.IsNullOrWhiteSpace(value) ? missingMessage : null);
+        builder.CloseComponent();
+        builder.CloseRegion();
+    }
 
     /// <summary>
     /// The title bar follows the popup, as on the Single Retrieve step.
