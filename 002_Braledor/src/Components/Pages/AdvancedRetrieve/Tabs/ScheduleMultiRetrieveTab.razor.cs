@@ -17,7 +17,7 @@ public partial class ScheduleMultiRetrieveTab : ComponentBase, IDisposable
 
     /// <summary>
     /// With existing schedules the tab holds two views: Next from the option choice reveals the
-    /// next view, and Previous from there returns to the choice. Marking the event handled keeps
+    /// next view, and Back from there returns to the choice. Marking the event handled keeps
     /// the wizard on this step.
     /// </summary>
     private void OnStepSetNavigating(StepNavigatingEventArgs e)

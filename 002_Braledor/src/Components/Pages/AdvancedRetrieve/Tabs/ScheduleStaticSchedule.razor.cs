@@ -95,8 +95,8 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs
                 switch (e.Direction)
                 {
                     case StepNavigationDirection.Next:
-                        // The first Forward from the picker opens the create form instead of
-                        // leaving the tab. When updating a previously created schedule, Forward
+                        // The first Next from the picker opens the create form instead of
+                        // leaving the tab. When updating a previously created schedule, Next
                         // passes through unchanged.
                         if (!StateService.ShowStaticScheduleAdditionalStep && !StateService.CurrentConfig.StaticSchedule.UpdatePreviouslyCreated)
                         {
