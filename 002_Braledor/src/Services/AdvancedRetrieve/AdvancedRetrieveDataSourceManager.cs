@@ -12,7 +12,7 @@ public class AdvancedRetrieveDataSourceManager
     public const string Revit = "Revit";
     public const string Demo = "Demo";
 
-    private readonly Dictionary<string, IAdvancedRetrieveDataProvider> dataSources = new(StringComparer.OrdinalIgnoreCase)
+    private readonly Dictionary<string, IAdvancedRetrieveDataProvider> dataSources = new()
     {
         [Revit] = new RevitAddinDataProvider(),
         [Demo] = new DemoAdvancedRetrieveDataProvider(),
@@ -27,10 +27,7 @@ public class AdvancedRetrieveDataSourceManager
     /// </summary>
     public void SetCurrentDataSource(string dataSource)
     {
-        if (!dataSources.ContainsKey(dataSource))
-        {
-            throw new ArgumentException($"Unknown data source '{dataSource}'.", nameof(dataSource));
-        }
-        CurrentDataSource = dataSources.Keys.First(k => k.Equals(dataSource, StringComparison.OrdinalIgnoreCase));
+        CurrentDataSource = dataSources.Keys.FirstOrDefault(k => k.Equals(dataSource, StringComparison.OrdinalIgnoreCase))
+            ?? throw new ArgumentException($"Unknown data source '{dataSource}'.", nameof(dataSource));
     }
 }
