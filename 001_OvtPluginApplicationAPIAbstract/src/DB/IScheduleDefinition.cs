@@ -10,7 +10,7 @@ namespace OvtPlugin.Application.API.Abstract.DB
 
         IScheduleField GetField(IScheduleFieldId fieldId);
         IList<IScheduleFieldId> GetFieldOrder();
-        IEnumerable<IScheduleField> GetSchedulableFields();
+        IEnumerable<ISchedulableField> GetSchedulableFields();
         void RemoveField(IScheduleFieldId rvtFieldFieldId);
         /// <summary>
         /// The new order should list the same field ids that GetFieldOrder returns.
