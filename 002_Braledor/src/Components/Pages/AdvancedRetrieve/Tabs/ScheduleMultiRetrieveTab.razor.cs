@@ -14,6 +14,7 @@ public partial class ScheduleMultiRetrieveTab : ComponentBase, IDisposable
     
     [CascadingParameter] public StepSet? StepSet { get; set; }
     private bool isLoading = true;
+    private bool disposed;
 
     /// <summary>
     /// With existing schedules the tab holds two views: Next from the option choice reveals the
@@ -59,16 +60,17 @@ public partial class ScheduleMultiRetrieveTab : ComponentBase, IDisposable
         isLoading = false;
         StateHasChanged();
         
-        if (StepSet != null)
+        if (StepSet != null && !disposed)
         {
             // The handler is attached only after loading, so navigation during the check goes
-            // through the step set unchanged.
+            // through the step set unchanged; a tab left during the check attaches none.
             StepSet.OnNavigating = new EventCallback<StepNavigatingEventArgs>(this, new Action<StepNavigatingEventArgs>(OnStepSetNavigating));
         }
     }
 
     public void Dispose()
     {
+        disposed = true;
         // Leaving the tab sets the error count: creating needs a name, phase and phase filter, so
         // 0 to 3 errors; updating needs at least one selected schedule, so 0 or 1.
         if (!StateService.CurrentConfig.MultiRetrieveSchedule.UpdatePreviouslyCreated)

@@ -35,6 +35,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs
         public StepSet? StepSet { get; set; }
 
         private bool isLoading = true;
+        private bool disposed;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -127,17 +128,18 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs
             isLoading = false;
             StateHasChanged();
 
-            if (StepSet != null)
+            if (StepSet != null && !disposed)
             {
                 // The handler is attached only after loading finishes, so navigation during the
-                // check is not intercepted by this tab. If no StepSet cascades, it is never
-                // attached.
+                // check is not intercepted by this tab. If no StepSet cascades, or the tab was left
+                // during the check, it is never attached.
                 StepSet.OnNavigating = new EventCallback<StepNavigatingEventArgs>(this, (Action<StepNavigatingEventArgs>)OnStepSetNavigating);
             }
         }
 
         public void Dispose()
         {
+            disposed = true;
             // Don't clear config when switching to a different update mode, as this can be done accidentally leading to bad experience.
             // When switching to other scenarios and back this will be synchronized with current config if needed and triggered by form field interaction.
             // Showing errors just might not be relevant...
