@@ -423,20 +423,25 @@ public class DataSingleRetrieveTab : ComponentBase
     /// <summary>
     /// Loads only the list for the current scope and nulls the other. True (Door Category) fetches
     /// all parameters, and false (Schedules) groups the parameters of the schedules chosen
-    /// elsewhere in state.
+    /// elsewhere in state. A load whose scope was switched away while it awaited is dropped, so it
+    /// cannot overwrite the newer scope's list.
     /// </summary>
     private async Task LoadParametersAsync()
     {
         ParametersLoaded = false;
         if (showAllParameters)
         {
-            AllParameters = await StateService.GetAllParametersAsync(true);
+            var parameters = await StateService.GetAllParametersAsync(true);
+            if (!showAllParameters) return;
+            AllParameters = parameters;
             GroupedParameters = null;
         }
         else
         {
             var scheduleIds = StateService.SingleRetrieveSelectedScheduleIds;
-            GroupedParameters = await StateService.GetGroupedParametersAsync(scheduleIds, false);
+            var groups = await StateService.GetGroupedParametersAsync(scheduleIds, false);
+            if (showAllParameters) return;
+            GroupedParameters = groups;
             AllParameters = null;
         }
 
