@@ -72,7 +72,7 @@ public static class MauiProgram
         };
 
         // Marking the exception observed stops the runtime from escalating an unobserved faulted
-        // task.
+        // task; its message goes to standard error so the failure is not lost.
         TaskScheduler.UnobservedTaskException += (sender, e) =>
         {
             e.SetObserved(); // Prevents the app from crashing
@@ -80,6 +80,7 @@ public static class MauiProgram
             try
             {
                 string errorMessage = e.Exception?.Message;
+                Console.Error.WriteLine($"Unobserved task exception: {errorMessage}");
             }
             catch (Exception)
             {
