@@ -11,7 +11,7 @@ namespace OvtPlugin.Application.API.Abstract.DB
         IScheduleField GetField(IScheduleFieldId fieldId);
         IList<IScheduleFieldId> GetFieldOrder();
         IEnumerable<ISchedulableField> GetSchedulableFields();
-        void RemoveField(IScheduleFieldId rvtFieldFieldId);
+        void RemoveField(IScheduleFieldId fieldId);
         /// <summary>
         /// The new order should list the same field ids that GetFieldOrder returns.
         /// </summary>

@@ -30,7 +30,7 @@ public class DataSingleRetrieveTab : ComponentBase
     private List<RevitParameter> AllParameters { get; set; }
     private List<RevitParameterGroup> GroupedParameters { get; set; }
 
-    private bool braledoreParameterExists = false;
+    private bool braledorParameterExists = false;
     private bool isCreatingBraledorParameter = false;
 
     private const string StyleMarkup =
@@ -151,10 +151,10 @@ public class DataSingleRetrieveTab : ComponentBase
         builder.OpenElement(56, "div");
         // Shown greyed out and titled accordingly once the parameter exists. The click handler
         // checks the same flag.
-        builder.AddAttribute(57, "class", "create-parameter " + (braledoreParameterExists ? "disabled" : ""));
+        builder.AddAttribute(57, "class", "create-parameter " + (braledorParameterExists ? "disabled" : ""));
         builder.AddAttribute(58, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnCreateBraledorParameterClicked));
-        builder.AddAttribute(59, "disabled", braledoreParameterExists);
-        builder.AddAttribute(60, "title", braledoreParameterExists ? "Braledor parameter already exists" : "Create Braledor parameter");
+        builder.AddAttribute(59, "disabled", braledorParameterExists);
+        builder.AddAttribute(60, "title", braledorParameterExists ? "Braledor parameter already exists" : "Create Braledor parameter");
         builder.OpenComponent<Plus>(61);
         builder.CloseComponent();
         builder.CloseElement();
@@ -383,7 +383,7 @@ public class DataSingleRetrieveTab : ComponentBase
 
     private async Task CheckBraledorParameterExistsAsync()
     {
-        braledoreParameterExists = await StateService.CheckBraledorParameterExistsAsync();
+        braledorParameterExists = await StateService.CheckBraledorParameterExistsAsync();
         StateHasChanged();
     }
 
@@ -393,7 +393,7 @@ public class DataSingleRetrieveTab : ComponentBase
     /// </summary>
     private async Task OnCreateBraledorParameterClicked()
     {
-        if (braledoreParameterExists || isCreatingBraledorParameter)
+        if (braledorParameterExists || isCreatingBraledorParameter)
             return;
 
         isCreatingBraledorParameter = true;
@@ -406,11 +406,11 @@ public class DataSingleRetrieveTab : ComponentBase
         {
             var createdParam = response.CreatedParameter;
             // Only a successful response with a named parameter marks it as existing and reloads
-            // the list. On failure, braledoreParameterExists stays false, so the user can try
+            // the list. On failure, braledorParameterExists stays false, so the user can try
             // again.
             if (!string.IsNullOrEmpty(createdParam?.Name))
             {
-                braledoreParameterExists = true;
+                braledorParameterExists = true;
                 await LoadParametersAsync();
             }
         }

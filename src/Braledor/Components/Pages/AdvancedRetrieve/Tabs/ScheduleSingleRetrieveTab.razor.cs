@@ -196,10 +196,10 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs
             {
                 // The group is matched by exact, case-sensitive name. If no group has that name,
                 // nothing is pre-selected.
-                ScheduleGroup? psGroup = ScheduleGroups.FirstOrDefault(g => g.GroupName == "Previously Selected");
-                if (psGroup != null)
+                ScheduleGroup? previouslySelectedGroup = ScheduleGroups.FirstOrDefault(g => g.GroupName == "Previously Selected");
+                if (previouslySelectedGroup != null)
                 {
-                    foreach (var schedule in psGroup.Schedules)
+                    foreach (var schedule in previouslySelectedGroup.Schedules)
                     {
                         // Pre-selection goes straight to the state service without calling
                         // ValidateSelection, so no error count is changed here.
