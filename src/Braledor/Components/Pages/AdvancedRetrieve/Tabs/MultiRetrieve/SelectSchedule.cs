@@ -1,41 +1,27 @@
 #pragma warning disable 1591
 
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.AspNetCore.Components.Web.Virtualization;
+using Braledor.Services.AdvancedRetrieve;
+using Braledor.UIKit.Components;
+using Braledor.UIKit.Organisms;
+using static Braledor.UIKit.Components.Checkbox;
+
 namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
 {
-    #line hidden
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
-    using System.Threading.Tasks;
-    using System.Collections;
-    using System.Collections.Concurrent;
-    using System.Net.Http;
-    using Microsoft.AspNetCore.Authorization;
-    using Microsoft.AspNetCore.Components;
-    using Microsoft.AspNetCore.Components.Authorization;
-    using Microsoft.AspNetCore.Components.CompilerServices;
-    using Microsoft.AspNetCore.Components.Forms;
-    using Microsoft.AspNetCore.Components.Rendering;
-    using Microsoft.AspNetCore.Components.Routing;
-    using Microsoft.AspNetCore.Components.Web;
-    using Microsoft.JSInterop;
-
-    #line default
-    #line hidden
-    #nullable restore
     /// <summary>
     /// Page for picking which door schedules get the parameters. Selection is held in the injected
     /// state service as a set of schedule ids, not on the schedule objects, so it outlives this
     /// component and is shared by every group that lists the same id.
     /// </summary>
     public class SelectSchedule : ComponentBase
-    #nullable disable
     {
-        #pragma warning disable 1998
         /// <inheritdoc/>
         protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {
-            __builder.OpenComponent<global::Braledor.UIKit.Organisms.BodyHeader>(0);
+            __builder.OpenComponent<BodyHeader>(0);
             __builder.AddComponentParameter(1, "Title", "Select Door Schedule(s)");
             __builder.AddAttribute(2, "ChildContent", (RenderFragment)(
             (__builder2) =>
@@ -52,14 +38,14 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
             __builder.AddAttribute(9, "tabindex", "0");
             // A click anywhere on the select-all row, not only on the checkbox, runs the toggle in
             // SelectAll.
-            __builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, SelectAll));
+            __builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SelectAll));
             __builder.OpenElement(11, "div");
             __builder.AddAttribute(12, "class", "select-all-check");
-            __builder.OpenComponent<global::Braledor.UIKit.Components.Checkbox>(13);
-            __builder.AddComponentParameter(14, "AllowIndeterminate", RuntimeHelpers.TypeCheck<global::System.Boolean>(true));
+            __builder.OpenComponent<Checkbox>(13);
+            __builder.AddComponentParameter(14, "AllowIndeterminate", true);
             // The checkbox state is recomputed from the service on every render. The checkbox only
             // displays it; clicks are handled by the surrounding div.
-            __builder.AddComponentParameter(15, "State", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Components.Checkbox.CheckboxState>(GetSelectAllCheckboxState()));
+            __builder.AddComponentParameter(15, "State", GetSelectAllCheckboxState());
             __builder.CloseComponent();
             __builder.CloseElement();
             __builder.AddMarkupContent(16, "\r\n        ");
@@ -69,14 +55,14 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
             __builder.OpenElement(19, "div");
             __builder.AddAttribute(20, "class", "clear-all");
             __builder.AddAttribute(21, "tabindex", "0");
-            __builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, ClearAll));
+            __builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ClearAll));
             __builder.AddMarkupContent(23, "<div class=\"subtitle1\">\r\n            Clear All\r\n        </div>");
             __builder.CloseElement();
             __builder.CloseElement();
             __builder.AddMarkupContent(24, "\r\n");
             __builder.OpenElement(25, "div");
             __builder.AddAttribute(26, "class", "schedules");
-            __builder.OpenComponent<global::Braledor.UIKit.Organisms.Frame>(27);
+            __builder.OpenComponent<Frame>(27);
             __builder.AddComponentParameter(28, "Header", "Schedules");
             __builder.AddAttribute(29, "ChildContent", (RenderFragment)(
             (__builder2) =>
@@ -90,49 +76,47 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
                     {
                         foreach (var group in ScheduleGroups)
                         {
-                            __builder2.OpenComponent<global::Braledor.UIKit.Components.AccordionItem<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>>(30);
-                            __builder2.AddComponentParameter(31, "Item", RuntimeHelpers.TypeCheck<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>(group));
-                            __builder2.AddComponentParameter(32, "GetHeaderAsync", (Func<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup, Task<string>>)((global::Braledor.Services.AdvancedRetrieve.ScheduleGroup g) => Task.FromResult<string>(g.GroupName)));
-                            __builder2.AddComponentParameter(33, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
-                            __builder2.AddComponentParameter(34, "IsSelectable", RuntimeHelpers.TypeCheck<global::System.Boolean>(true));
-                            __builder2.AddComponentParameter(35, "CheckboxState", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Components.Checkbox.CheckboxState>(GetGroupCheckboxState(group)));
-                            __builder2.AddComponentParameter(36, "IsExpanded", RuntimeHelpers.TypeCheck<global::System.Boolean>(group.IsExpanded));
+                            __builder2.OpenComponent<AccordionItem<ScheduleGroup>>(30);
+                            __builder2.AddComponentParameter(31, "Item", group);
+                            __builder2.AddComponentParameter(32, "GetHeaderAsync", (Func<ScheduleGroup, Task<string>>)((ScheduleGroup g) => Task.FromResult<string>(g.GroupName)));
+                            __builder2.AddComponentParameter(33, "SelectionMode", SelectionMode.Multiple);
+                            __builder2.AddComponentParameter(34, "IsSelectable", true);
+                            __builder2.AddComponentParameter(35, "CheckboxState", GetGroupCheckboxState(group));
+                            __builder2.AddComponentParameter(36, "IsExpanded", group.IsExpanded);
                             // Expansion is written back onto the group object, so it survives
                             // re-renders and is reset only by OnInitializedAsync.
-                            __builder2.AddComponentParameter(37, "IsExpandedChanged", EventCallback.Factory.Create<global::System.Boolean>(this, (bool expanded) => { group.IsExpanded = expanded; }));
+                            __builder2.AddComponentParameter(37, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, (bool expanded) => { group.IsExpanded = expanded; }));
                             // The current group is captured for each iteration, so a header
                             // checkbox change applies to its own group's schedules.
-                            __builder2.AddComponentParameter(38, "OnSelectionChanged", RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback<global::Braledor.UIKit.Components.AccordionItem<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>.AccordionSelectionChangedEventArgs<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Braledor.UIKit.Components.AccordionItem<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>.AccordionSelectionChangedEventArgs<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>>(this, (args) => OnAccordionSelectionChanged(args, group))));
-                            __builder2.AddComponentParameter(39, "GetSubtitleAsync", (Func<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup, Task<string>>)(GetAccordionSubtitleAsync));
+                            __builder2.AddComponentParameter(38, "OnSelectionChanged", EventCallback.Factory.Create<AccordionItem<ScheduleGroup>.AccordionSelectionChangedEventArgs<ScheduleGroup>>(this, (args) => OnAccordionSelectionChanged(args, group)));
+                            __builder2.AddComponentParameter(39, "GetSubtitleAsync", (Func<ScheduleGroup, Task<string>>)(GetAccordionSubtitleAsync));
                             // Groups with no schedules are disabled, because checking one would
                             // select nothing.
-                            __builder2.AddComponentParameter(40, "GetDisabledAsync", (Func<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup, Task<bool>>)((global::Braledor.Services.AdvancedRetrieve.ScheduleGroup g) => Task.FromResult<bool>(g.Schedules.Count == 0)));
-                            __builder2.AddAttribute(41, "ItemTemplate", (RenderFragment<global::Braledor.Services.AdvancedRetrieve.ScheduleGroup>)((global::Braledor.Services.AdvancedRetrieve.ScheduleGroup header) => (__builder3) => {
+                            __builder2.AddComponentParameter(40, "GetDisabledAsync", (Func<ScheduleGroup, Task<bool>>)((ScheduleGroup g) => Task.FromResult<bool>(g.Schedules.Count == 0)));
+                            __builder2.AddAttribute(41, "ItemTemplate", (RenderFragment<ScheduleGroup>)((ScheduleGroup header) => (__builder3) => {
                                 __builder3.OpenElement(42, "div");
                                 __builder3.AddAttribute(43, "class", "accordion-inside-list");
-                                __builder3.OpenComponent<global::Microsoft.AspNetCore.Components.Web.Virtualization.Virtualize<global::Braledor.Services.AdvancedRetrieve.Schedule>>(44);
-                                __builder3.AddComponentParameter(45, "Items", RuntimeHelpers.TypeCheck<global::System.Collections.Generic.ICollection<global::Braledor.Services.AdvancedRetrieve.Schedule>>(group.Schedules));
+                                __builder3.OpenComponent<Virtualize<Schedule>>(44);
+                                __builder3.AddComponentParameter(45, "Items", group.Schedules);
                                 // Virtualize uses this height to work out which rows to draw and
                                 // how much space the hidden rows take. It must match ItemHeight
                                 // below and the placeholder's "24px", or scrolling will jump.
-                                __builder3.AddComponentParameter(46, "ItemSize", RuntimeHelpers.TypeCheck<global::System.Single>(24f));
-                                __builder3.AddAttribute(47, "ItemContent", (RenderFragment<global::Braledor.Services.AdvancedRetrieve.Schedule>)((global::Braledor.Services.AdvancedRetrieve.Schedule schedule) => (__builder4) => {
-                                    __builder4.OpenComponent<global::Braledor.UIKit.Components.ListItem<global::Braledor.Services.AdvancedRetrieve.Schedule>>(48);
-                                    __builder4.AddComponentParameter(49, "Item", RuntimeHelpers.TypeCheck<global::Braledor.Services.AdvancedRetrieve.Schedule>(schedule));
-                                    __builder4.AddComponentParameter(50, "GetLabelAsync", (Func<global::Braledor.Services.AdvancedRetrieve.Schedule, Task<string>>)(GetScheduleLabelAsync));
-                                    __builder4.AddComponentParameter(51, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
+                                __builder3.AddComponentParameter(46, "ItemSize", 24f);
+                                __builder3.AddAttribute(47, "ItemContent", (RenderFragment<Schedule>)((Schedule schedule) => (__builder4) => {
+                                    __builder4.OpenComponent<ListItem<Schedule>>(48);
+                                    __builder4.AddComponentParameter(49, "Item", schedule);
+                                    __builder4.AddComponentParameter(50, "GetLabelAsync", (Func<Schedule, Task<string>>)(GetScheduleLabelAsync));
+                                    __builder4.AddComponentParameter(51, "SelectionMode", SelectionMode.Multiple);
                                     // This is evaluated at render time from the shared id set. It
                                     // is not stored on the row.
-                                    __builder4.AddComponentParameter(52, "IsSelected", RuntimeHelpers.TypeCheck<global::System.Boolean>(IsScheduleSelected(schedule.Id)));
-                                    __builder4.AddComponentParameter(53, "IsSelectable", RuntimeHelpers.TypeCheck<global::System.Boolean>(true));
-                                    __builder4.AddComponentParameter(54, "ItemHeight", RuntimeHelpers.TypeCheck<global::System.Int32>(24));
+                                    __builder4.AddComponentParameter(52, "IsSelected", IsScheduleSelected(schedule.Id));
+                                    __builder4.AddComponentParameter(53, "IsSelectable", true);
+                                    __builder4.AddComponentParameter(54, "ItemHeight", 24);
                                     // This flips this single schedule in the shared set.
                                     // ToggleScheduleSelection calls StateHasChanged so the group
                                     // and select-all checkboxes update too.
-                                    __builder4.AddComponentParameter(55, "OnClick", RuntimeHelpers.TypeCheck<global::Microsoft.AspNetCore.Components.EventCallback>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create(this, async () => {
-                                        ToggleScheduleSelection(group, schedule);
-                                    })));
-                                    __builder4.AddComponentParameter(56, "GetHelpTextAsync", (Func<global::Braledor.Services.AdvancedRetrieve.Schedule, Task<string>>)(GetScheduleHelpTextAsync));
+                                    __builder4.AddComponentParameter(55, "OnClick", EventCallback.Factory.Create(this, () => ToggleScheduleSelection(group, schedule)));
+                                    __builder4.AddComponentParameter(56, "GetHelpTextAsync", (Func<Schedule, Task<string>>)(GetScheduleHelpTextAsync));
                                     __builder4.CloseComponent();
                                 }
                                 )
@@ -140,9 +124,9 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
                                 // The placeholder keeps the same 24 px height and checkbox layout
                                 // as a real row, so rows fetched while scrolling do not shift the
                                 // list.
-                                __builder3.AddAttribute(57, "Placeholder", (RenderFragment<global::Microsoft.AspNetCore.Components.Web.Virtualization.PlaceholderContext>)((global::Microsoft.AspNetCore.Components.Web.Virtualization.PlaceholderContext context) => (__builder4) => {
-                                    __builder4.OpenComponent<global::Braledor.UIKit.Components.ListItemPlaceholder>(58);
-                                    __builder4.AddComponentParameter(59, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
+                                __builder3.AddAttribute(57, "Placeholder", (RenderFragment<PlaceholderContext>)((PlaceholderContext context) => (__builder4) => {
+                                    __builder4.OpenComponent<ListItemPlaceholder>(58);
+                                    __builder4.AddComponentParameter(59, "SelectionMode", SelectionMode.Multiple);
                                     __builder4.AddComponentParameter(60, "ItemHeight", "24px");
                                     __builder4.CloseComponent();
                                 }
@@ -157,23 +141,23 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
                     }
                     else
                     {
-                        __builder2.OpenComponent<global::Braledor.UIKit.Organisms.EmptyContent<string>>(61);
+                        __builder2.OpenComponent<EmptyContent<string>>(61);
                         __builder2.AddComponentParameter(62, "EmptyMessage", "No schedules");
                         __builder2.CloseComponent();
                     }
                 }
                 else
                 {
-                    __builder2.OpenComponent<global::Braledor.UIKit.Components.AccordionItemPlaceholder>(63);
-                    __builder2.AddComponentParameter(64, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
+                    __builder2.OpenComponent<AccordionItemPlaceholder>(63);
+                    __builder2.AddComponentParameter(64, "SelectionMode", SelectionMode.Multiple);
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(65, "\r\n            ");
-                    __builder2.OpenComponent<global::Braledor.UIKit.Components.AccordionItemPlaceholder>(66);
-                    __builder2.AddComponentParameter(67, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
+                    __builder2.OpenComponent<AccordionItemPlaceholder>(66);
+                    __builder2.AddComponentParameter(67, "SelectionMode", SelectionMode.Multiple);
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(68, "\r\n            ");
-                    __builder2.OpenComponent<global::Braledor.UIKit.Components.AccordionItemPlaceholder>(69);
-                    __builder2.AddComponentParameter(70, "SelectionMode", RuntimeHelpers.TypeCheck<global::Braledor.UIKit.Organisms.SelectionMode>(global::Braledor.UIKit.Organisms.SelectionMode.Multiple));
+                    __builder2.OpenComponent<AccordionItemPlaceholder>(69);
+                    __builder2.AddComponentParameter(70, "SelectionMode", SelectionMode.Multiple);
                     __builder2.CloseComponent();
                 }
             }
@@ -183,10 +167,9 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
             __builder.AddMarkupContent(71, "\r\n\r\n\r\n");
             __builder.AddMarkupContent(72, "<style>\r\n    .accordion-inside-list {\r\n        display: flex;\r\n        flex-direction: column;\r\n        gap: 8px;\r\n        margin-top: -4px;\r\n        margin-left: 18px;\r\n        flex-shrink: 0;\r\n    }\r\n\r\n    .select-all {\r\n        display: flex;\r\n        align-items: center;\r\n        gap: 8px;\r\n        cursor: pointer;\r\n    }\r\n\r\n    .select-all-text {\r\n        user-select: none;\r\n        text-wrap: nowrap;\r\n    }\r\n\r\n    .clear-all {\r\n        cursor: pointer;\r\n        align-items: center;\r\n        user-select: none;\r\n        text-wrap: nowrap;\r\n        cursor: pointer;\r\n    }\r\n\r\n    .list-controls {\r\n        display: flex;\r\n        justify-content: flex-end;\r\n        align-items: center;\r\n        gap: 16px;\r\n        margin: 0px 16px;\r\n    }\r\n\r\n    .schedules {\r\n        display: flex;\r\n        flex-direction: column;\r\n        min-height: 0;\r\n        height: 100%;\r\n        flex-grow: 1;\r\n        flex-shrink: 1;\r\n        margin: 0 16px 16px 16px;\r\n    }\r\n</style>");
         }
-        #pragma warning restore 1998
-        [global::Microsoft.AspNetCore.Components.InjectAttribute] private Braledor.Services.AdvancedRetrieve.AdvancedRetrieveStateService StateService { get; set; }
+        [Inject] private AdvancedRetrieveStateService StateService { get; set; }
 
-        private List<Braledor.Services.AdvancedRetrieve.ScheduleGroup> ScheduleGroups { get; set; } = new();
+        private List<ScheduleGroup> ScheduleGroups { get; set; } = new();
         private bool ScheduleGroupsLoaded { get; set; }
 
         protected override async Task OnInitializedAsync()
@@ -197,7 +180,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
             ScheduleGroupsLoaded = false;
             // A null result becomes an empty list, so the render takes the "No schedules" branch
             // and the select-all state reads as Unchecked.
-            ScheduleGroups = await StateService.GetScheduleGroupsAsync() ?? new List<Braledor.Services.AdvancedRetrieve.ScheduleGroup>();
+            ScheduleGroups = await StateService.GetScheduleGroupsAsync() ?? new List<ScheduleGroup>();
             foreach (var item in ScheduleGroups)
             {
                 // Every group starts collapsed each time the page opens. The group objects come
@@ -243,7 +226,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
         /// This toggles by id. If a schedule appears both in its own group and in "Previously
         /// Selected", both rows flip together, and both group counts change.
         /// </summary>
-        private void ToggleScheduleSelection(Braledor.Services.AdvancedRetrieve.ScheduleGroup group, Braledor.Services.AdvancedRetrieve.Schedule schedule)
+        private void ToggleScheduleSelection(ScheduleGroup group, Schedule schedule)
         {
             if (IsScheduleSelected(schedule.Id))
             {
@@ -260,14 +243,14 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
         /// Checked, and 2 of 4 gives Indeterminate. A group with no schedules has a count of 0, so
         /// it is always Unchecked and never Checked.
         /// </summary>
-        private UIKit.Components.Checkbox.CheckboxState GetGroupCheckboxState(Braledor.Services.AdvancedRetrieve.ScheduleGroup group)
+        private CheckboxState GetGroupCheckboxState(ScheduleGroup group)
         {
             var selectedCount = group.Schedules.Count(s => StateService.MultiRetrieveSelectedScheduleIds.Contains(s.Id));
             if (selectedCount == 0)
-                return UIKit.Components.Checkbox.CheckboxState.Unchecked;
+                return CheckboxState.Unchecked;
             if (selectedCount == group.Schedules.Count)
-                return UIKit.Components.Checkbox.CheckboxState.Checked;
-            return UIKit.Components.Checkbox.CheckboxState.Indeterminate;
+                return CheckboxState.Checked;
+            return CheckboxState.Indeterminate;
         }
 
         /// <summary>
@@ -275,17 +258,17 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
         /// in two groups is counted twice in both totals, so the ratio stays consistent. Groups
         /// that exist but hold no schedules also give Unchecked.
         /// </summary>
-        private UIKit.Components.Checkbox.CheckboxState GetSelectAllCheckboxState()
+        private CheckboxState GetSelectAllCheckboxState()
         {
             if (ScheduleGroups == null || ScheduleGroups.Count == 0)
-                return UIKit.Components.Checkbox.CheckboxState.Unchecked;
+                return CheckboxState.Unchecked;
             var allSchedules = ScheduleGroups.SelectMany(g => g.Schedules).ToList();
             var selectedCount = allSchedules.Count(s => StateService.MultiRetrieveSelectedScheduleIds.Contains(s.Id));
             if (selectedCount == 0)
-                return UIKit.Components.Checkbox.CheckboxState.Unchecked;
+                return CheckboxState.Unchecked;
             if (selectedCount == allSchedules.Count)
-                return UIKit.Components.Checkbox.CheckboxState.Checked;
-            return UIKit.Components.Checkbox.CheckboxState.Indeterminate;
+                return CheckboxState.Checked;
+            return CheckboxState.Indeterminate;
         }
 
 
@@ -293,20 +276,20 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
         /// The group header checkbox sets or clears every schedule in that group. Schedules shared
         /// with other groups change there too.
         /// </summary>
-        private void OnAccordionSelectionChanged(UIKit.Components.AccordionItem<Braledor.Services.AdvancedRetrieve.ScheduleGroup>.AccordionSelectionChangedEventArgs<Braledor.Services.AdvancedRetrieve.ScheduleGroup> args, Braledor.Services.AdvancedRetrieve.ScheduleGroup group)
+        private void OnAccordionSelectionChanged(AccordionItem<ScheduleGroup>.AccordionSelectionChangedEventArgs<ScheduleGroup> args, ScheduleGroup group)
         {
             if (args == null || args.Item == null)
                 return;
             // Any other state, such as Indeterminate, leaves the selection as it is, but listeners
             // are still notified and the page re-renders.
-            if (args.CheckboxState == UIKit.Components.Checkbox.CheckboxState.Checked)
+            if (args.CheckboxState == CheckboxState.Checked)
             {
                 foreach (var schedule in group.Schedules)
                 {
                     StateService.SelectMultiRetrieveSchedule(schedule.Id);
                 }
             }
-            else if (args.CheckboxState == UIKit.Components.Checkbox.CheckboxState.Unchecked)
+            else if (args.CheckboxState == CheckboxState.Unchecked)
             {
                 foreach (var schedule in group.Schedules)
                 {
@@ -323,20 +306,20 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs.MultiRetrieve
         /// This is the subtitle under each group header. For example, 3 selected out of 7 schedules
         /// reads "3 of 7 selected".
         /// </summary>
-        private string GetAccordionSubtitle(Braledor.Services.AdvancedRetrieve.ScheduleGroup group)
+        private string GetAccordionSubtitle(ScheduleGroup group)
         {
             var selectedCount = group.Schedules.Count(s => StateService.MultiRetrieveSelectedScheduleIds.Contains(s.Id));
             return $"{selectedCount} of {group.Schedules.Count} selected";
         }
 
-        private Task<string> GetAccordionSubtitleAsync(Braledor.Services.AdvancedRetrieve.ScheduleGroup group) => Task.FromResult(GetAccordionSubtitle(group));
+        private Task<string> GetAccordionSubtitleAsync(ScheduleGroup group) => Task.FromResult(GetAccordionSubtitle(group));
 
         /// <summary>
         /// A schedule with a null name is shown with an empty label.
         /// </summary>
-        private Task<string> GetScheduleLabelAsync(Braledor.Services.AdvancedRetrieve.Schedule schedule) => Task.FromResult(schedule.Name ?? string.Empty);
+        private Task<string> GetScheduleLabelAsync(Schedule schedule) => Task.FromResult(schedule.Name ?? string.Empty);
 
-        private Task<string> GetScheduleHelpTextAsync(Braledor.Services.AdvancedRetrieve.Schedule schedule) => Task.FromResult(schedule.HelpText);
+        private Task<string> GetScheduleHelpTextAsync(Schedule schedule) => Task.FromResult(schedule.HelpText);
 
         /// <summary>
         /// The "Select All" control works as a toggle. If everything is already selected, it clears
