@@ -8,10 +8,8 @@ public static class GridExtensions
     /// </summary>
     public static T AssignToGrid<T>(this T element, int row, int column) where T : View
     {
-        {
-            element.SetValue(Grid.RowProperty, row);
-            element.SetValue(Grid.ColumnProperty, column);
-        }
+        element.SetValue(Grid.RowProperty, row);
+        element.SetValue(Grid.ColumnProperty, column);
         return element;
     }
 
@@ -20,10 +18,8 @@ public static class GridExtensions
     /// </summary>
     public static T SpanGrid<T>(this T element, int rowSpan, int columnSpan) where T : View
     {
-        {
-            element.SetValue(Grid.RowSpanProperty, rowSpan);
-            element.SetValue(Grid.ColumnSpanProperty, columnSpan);
-        }
+        element.SetValue(Grid.RowSpanProperty, rowSpan);
+        element.SetValue(Grid.ColumnSpanProperty, columnSpan);
         return element;
     }
 }

@@ -46,11 +46,8 @@ public static class MauiProgram
 
         // A factory is used so the flag captured at startup reaches the service constructor along
         // with the resolved manager.
-        builder.Services.AddSingleton<IAdvancedRetrieveService>(sp => 
-        { 
-            var manager = sp.GetRequiredService<AdvancedRetrieveDataSourceManager>(); 
-            return new AdvancedRetrieveService(manager, useDemoProvider); 
-        });
+        builder.Services.AddSingleton<IAdvancedRetrieveService>(sp =>
+            new AdvancedRetrieveService(sp.GetRequiredService<AdvancedRetrieveDataSourceManager>(), useDemoProvider));
 
         builder.Services.AddSingleton<AdvancedRetrieveStateService>();
 
@@ -79,8 +76,7 @@ public static class MauiProgram
 
             try
             {
-                string errorMessage = e.Exception?.Message;
-                Console.Error.WriteLine($"Unobserved task exception: {errorMessage}");
+                Console.Error.WriteLine($"Unobserved task exception: {e.Exception?.Message}");
             }
             catch (Exception)
             {

@@ -17,7 +17,7 @@ public class Routes : ComponentBase
         __builder.OpenComponent<global::Microsoft.AspNetCore.Components.Routing.Router>(0);
         __builder.AddComponentParameter(1, "AppAssembly", typeof(global::Braledor.MauiProgram).Assembly);
         // Pages in the UI kit assembly also become routable alongside this assembly's pages.
-        __builder.AddComponentParameter(2, "AdditionalAssemblies", (object?)new global::System.Reflection.Assembly?[]{
+        __builder.AddComponentParameter(2, "AdditionalAssemblies", new global::System.Reflection.Assembly?[]{
         typeof(global::Braledor.UIKit.Components.Button).Assembly,
         });
         // Every routed page renders inside the error boundary, so a page failure is contained

@@ -138,7 +138,7 @@ public class DataSingleRetrieveTab : ComponentBase
         builder.OpenComponent<Dropdown<bool>>(47);
         // Only two scopes exist: true lists all door parameters, and false lists them grouped by
         // schedule.
-        builder.AddComponentParameter(48, "Items", (ICollection<bool>)new List<bool> { true, false });
+        builder.AddComponentParameter(48, "Items", new List<bool> { true, false });
         builder.AddComponentParameter(49, "SelectedItem", showAllParameters);
         builder.AddComponentParameter(50, "SelectedItemChanged", EventCallback.Factory.Create<bool>(this, OnShowAllParametersChanged));
         builder.AddComponentParameter(51, "ItemLabelSelector", (Func<bool, string>)(value => value ? "Door Category" : "Schedules"));
@@ -404,11 +404,10 @@ public class DataSingleRetrieveTab : ComponentBase
 
         if (response.Success)
         {
-            var createdParam = response.CreatedParameter;
             // Only a successful response with a named parameter marks it as existing and reloads
             // the list. On failure, braledorParameterExists stays false, so the user can try
             // again.
-            if (!string.IsNullOrEmpty(createdParam?.Name))
+            if (!string.IsNullOrEmpty(response.CreatedParameter?.Name))
             {
                 braledorParameterExists = true;
                 await LoadParametersAsync();

@@ -116,7 +116,7 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs
                                 templateBuilder.OpenComponent<Virtualize<Schedule>>(51);
                                 // Virtualize needs an ICollection to know the item count without
                                 // enumerating.
-                                templateBuilder.AddComponentParameter(52, "Items", (ICollection<Schedule>)group.Schedules);
+                                templateBuilder.AddComponentParameter(52, "Items", group.Schedules);
                                 // ItemSize must match the ItemHeight of 24 given to each ListItem
                                 // below. Virtualize uses it to work out scroll positions and how
                                 // many items to render.
@@ -367,10 +367,8 @@ namespace Braledor.Components.Pages.AdvancedRetrieve.Tabs
                 return;
             }
 
-            bool any = StateService.SingleRetrieveSelectedScheduleIds.Count > 0;
-
             // Only two outcomes are possible: 0 when at least one id is selected, otherwise 1.
-            StateService.CurrentConfig.SingleRetrieveSchedule.ErrorCount = any ? 0 : 1;
+            StateService.CurrentConfig.SingleRetrieveSchedule.ErrorCount = StateService.SingleRetrieveSelectedScheduleIds.Count > 0 ? 0 : 1;
             StateService.NotifyStateChanged();
         }
 
